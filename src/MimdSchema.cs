@@ -835,6 +835,8 @@ namespace MimdSchemaProvider
             this.BoundingBox = mimdSchema.BoundingBox;
             this.Categories= (StringObjects)mimdSchema.Categories.Clone();
             this.Keywords =(StringObjects)mimdSchema.Keywords.Clone();
+            this.Categories.CollectionChangedEvent += new EventHandler(this.OnRecordChanged);
+            this.Keywords.CollectionChangedEvent += new EventHandler(this.OnRecordChanged);
             this.CreatedDateStamp= mimdSchema.CreatedDateStamp;
             this.Description= mimdSchema.Description;
             this.FilePath= mimdSchema.FilePath;

@@ -212,6 +212,11 @@ public class MimdSchemaTests
         m.CancelEdit();
         Assert.Equal("Old", m.Title);
         Assert.Equal("old", Assert.Single(m.Keywords).Value);
+        int changes = 0;
+        m.RecordChanged += (s, e) => changes++;
+        m.CompletedLoading = true;
+        m.Categories.Add(new StringObject("restored lists still report"));
+        Assert.Equal(1, changes);
 
         m.BeginEdit();
         m.Title = "Kept";
