@@ -810,7 +810,8 @@ namespace MimdSchemaProvider
             {
                 copy = new MimdSchema();
             }
-            copy._boundingBox = this.BoundingBox;
+            copy._boundingBox = new BoundingBox(this.BoundingBox.WestBoundLongitude, this.BoundingBox.SouthBoundLatitude, this.BoundingBox.EastBoundLongitude, this.BoundingBox.NorthBoundLatitude);
+            copy._coordinateSystem = new CoordinateSystem { Code = this.CoordinateSystem.Code, CodeSpace = this.CoordinateSystem.CodeSpace };
             copy._categories = (StringObjects)this.Categories.Clone();
             copy._keywords = (StringObjects)this.Keywords.Clone();
             copy._createdDateStamp= this.CreatedDateStamp;
@@ -832,7 +833,12 @@ namespace MimdSchemaProvider
 		/// <param name="mimdSchema">The <see cref="MimdSchema"/> from which to copy</param>
         private void CopyFrom(MimdSchema mimdSchema)
         {
-            this.BoundingBox = mimdSchema.BoundingBox;
+            this.BoundingBox.WestBoundLongitude = mimdSchema.BoundingBox.WestBoundLongitude;
+            this.BoundingBox.SouthBoundLatitude = mimdSchema.BoundingBox.SouthBoundLatitude;
+            this.BoundingBox.EastBoundLongitude = mimdSchema.BoundingBox.EastBoundLongitude;
+            this.BoundingBox.NorthBoundLatitude = mimdSchema.BoundingBox.NorthBoundLatitude;
+            this.CoordinateSystem.Code = mimdSchema.CoordinateSystem.Code;
+            this.CoordinateSystem.CodeSpace = mimdSchema.CoordinateSystem.CodeSpace;
             this.Categories= (StringObjects)mimdSchema.Categories.Clone();
             this.Keywords =(StringObjects)mimdSchema.Keywords.Clone();
             this.Categories.CollectionChangedEvent += new EventHandler(this.OnRecordChanged);
@@ -855,7 +861,10 @@ namespace MimdSchemaProvider
         /// </summary>
         public void CancelEdit()
         {
-            this.CopyFrom(copy);
+            if (copy != null)
+            {
+                this.CopyFrom(copy);
+            }
         }
 
 		/// <summary>

@@ -51,7 +51,7 @@ namespace MimdSchemaProvider
 		/// <returns>The <see cref="StringObject"/> as a string.</returns>
         public override string ToString()
         {
- 	        return string.Format(!string.IsNullOrEmpty(Value) ? Value : string.Empty);
+ 	        return !string.IsNullOrEmpty(Value) ? Value : string.Empty;
         }
     }
 }

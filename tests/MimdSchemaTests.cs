@@ -204,14 +204,20 @@ public class MimdSchemaTests
         MimdSchema m = new MimdSchema();
         m.Title = "Old";
         m.Keywords.Add(new StringObject("old"));
+        m.CoordinateSystem.Code = "4326";
+        m.CancelEdit();
         m.BeginEdit();
         m.Title = "New";
         m.Keywords[0].Value = "new";
         m.Keywords.Add(new StringObject("more"));
+        m.BoundingBox.WestBoundLongitude = 5;
+        m.CoordinateSystem.Code = "27700";
 
         m.CancelEdit();
         Assert.Equal("Old", m.Title);
         Assert.Equal("old", Assert.Single(m.Keywords).Value);
+        Assert.Equal(-180M, m.BoundingBox.WestBoundLongitude);
+        Assert.Equal("4326", m.CoordinateSystem.Code);
         int changes = 0;
         m.RecordChanged += (s, e) => changes++;
         m.CompletedLoading = true;
@@ -221,6 +227,7 @@ public class MimdSchemaTests
         m.BeginEdit();
         m.Title = "Kept";
         m.EndEdit();
+        m.CancelEdit();
         Assert.Equal("Kept", m.Title);
         Assert.False(m.IsDirty);
     }
@@ -238,6 +245,7 @@ public class MimdSchemaTests
         Assert.True(list.Exists("rail"));
         Assert.False(list.Exists("river"));
         Assert.Null(list.GetItem(null));
+        Assert.Equal("{Road}", new StringObject("{Road}").ToString());
 
         StringObjects copy = (StringObjects)list.Clone();
         copy[0].Value = "Changed";
