@@ -33,15 +33,15 @@ namespace MimdSchemaProvider
 	    /// Initializes a new instance of <see cref="BoundingBox"/>.
         /// </summary>
         /// <param name="westBoundLongitude">The west bound.</param>
-        /// <param name="southBoundLongitude">The south bound.</param>
+        /// <param name="southBoundLatitude">The south bound.</param>
         /// <param name="eastBoundLongitude">The east bound.</param>
-        /// <param name="northBoundLongitude">The north bound.</param>
-        public BoundingBox(decimal westBoundLongitude, decimal southBoundLongitude, decimal eastBoundLongitude, decimal northBoundLongitude)
+        /// <param name="northBoundLatitude">The north bound.</param>
+        public BoundingBox(decimal westBoundLongitude, decimal southBoundLatitude, decimal eastBoundLongitude, decimal northBoundLatitude)
         {
             this.WestBoundLongitude = westBoundLongitude;
-            this.SouthBoundLatitude = southBoundLongitude;
+            this.SouthBoundLatitude = southBoundLatitude;
             this.EastBoundLongitude = eastBoundLongitude;
-            this.NorthBoundLatitude = northBoundLongitude;
+            this.NorthBoundLatitude = northBoundLatitude;
         }
         #endregion
 
@@ -100,14 +100,12 @@ namespace MimdSchemaProvider
 
         /// <summary>
         /// Represents the bounding box as a formatted string.
-        /// Format is "(westBounds, southBounds), (eastBounds, northBounds)" where you substitute the _westBoundLongitude, _southBoundLatitude, _eastBoundLongitude and _northBoundLatititude values for _westBounds, etc.
+        /// Format is "(westBounds, southBounds), (eastBounds, northBounds)" where you substitute the _westBoundLongitude, _southBoundLatitude, _eastBoundLongitude and _northBoundLatitude values for _westBounds, etc.
         /// </summary>
         /// <returns>Returns the bounding box description as a string.</returns>
         public override string ToString()
         {
-            string description;
-            description = string.Format("({0}, {1}), ({2}, {3})", this.WestBoundLongitude, this.SouthBoundLatitude, this.EastBoundLongitude, this.NorthBoundLatitude);
-            return description;
+            return string.Format("({0}, {1}), ({2}, {3})", this.WestBoundLongitude, this.SouthBoundLatitude, this.EastBoundLongitude, this.NorthBoundLatitude);
         }
         #endregion
     }
