@@ -219,13 +219,9 @@ namespace MimdSchemaProvider
           xw.WriteElementString(MIMD_PREFIX, MODIFIEDDATESTAMP_ELEMENT_XML,MIMD_NAMESPACE,  _modifiedDateStamp.ToString("yyyy-MM-dd"));
           xw.WriteElementString(MIMD_PREFIX, CREATEDDATESTAMP_ELEMENT_XML,MIMD_NAMESPACE,   _createdDateStamp.ToString("yyyy-MM-dd"));
 
-            string sTableType;
-            
             if (!string.IsNullOrEmpty(_tableType))
             {
-                sTableType = _tableType;
-                sTableType = SwitchStringValues(this.TableTypes, this._tableTypesXML, this._tableType);
-                xw.WriteElementString(MIMD_PREFIX, TABLETYPE_ELEMENT_XML,MIMD_NAMESPACE, sTableType);
+                xw.WriteElementString(MIMD_PREFIX, TABLETYPE_ELEMENT_XML,MIMD_NAMESPACE, SwitchStringValues(this.TableTypes, this._tableTypesXML, this._tableType));
             }
 
             //Only write the CoordinateSystem element if both elements are populated.
@@ -351,9 +347,7 @@ namespace MimdSchemaProvider
             n = xmlDoc.DocumentElement.SelectSingleNode("mimd:tableType", xnm);
             if (n != null)
             {
-                var sTableType = n.InnerText;
-                sTableType = SwitchStringValues(this._tableTypesXML, this.TableTypes, n.InnerText);
-                this.TableType = sTableType;
+                this.TableType = SwitchStringValues(this._tableTypesXML, this.TableTypes, n.InnerText);
             }
 
            n = xmlDoc.DocumentElement.SelectSingleNode("mimd:coordinateSystem", xnm);
@@ -384,23 +378,19 @@ namespace MimdSchemaProvider
                     {
                         if (bbn.Name.ToLower().Contains("westboundlongitude"))
                         {
-                            decimal westLongitude = decimal.Parse(bbn.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture);
-                            this.BoundingBox.WestBoundLongitude = westLongitude;
+                            this.BoundingBox.WestBoundLongitude = decimal.Parse(bbn.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture);
                         }
                         else if (bbn.Name.ToLower().Contains("southboundlatitude"))
                         {
-                            decimal southLatitude = decimal.Parse(bbn.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture);
-                            this.BoundingBox.SouthBoundLatitude = southLatitude;
+                            this.BoundingBox.SouthBoundLatitude = decimal.Parse(bbn.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture);
                         }
                         else if (bbn.Name.ToLower().Contains("eastboundlongitude"))
                         {
-                            decimal eastLongitude = decimal.Parse(bbn.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture);
-                            this.BoundingBox.EastBoundLongitude = eastLongitude;
+                            this.BoundingBox.EastBoundLongitude = decimal.Parse(bbn.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture);
                         }
                         else if (bbn.Name.ToLower().Contains("northboundlatitude"))
                         {
-                            decimal northLatitude = decimal.Parse(bbn.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture);
-                            this.BoundingBox.NorthBoundLatitude = northLatitude;
+                            this.BoundingBox.NorthBoundLatitude = decimal.Parse(bbn.InnerText, NumberStyles.Float, CultureInfo.InvariantCulture);
                         }
                     }
                 }
