@@ -23,9 +23,9 @@ namespace MimdSchemaProvider
         public override ValidationResult Validate(object value, System.Globalization.CultureInfo cultureInfo)
         {
             string strValue = value.ToString();
-            decimal out1 = -1;
+            decimal number;
 
-            if (!Decimal.TryParse(strValue,out out1))
+            if (!Decimal.TryParse(strValue,out number))
             {
                 return new ValidationResult(false, "Value must be an number");
             }
